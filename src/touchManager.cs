@@ -15,19 +15,19 @@ public class touchManager : Singleton<touchManager> {
     /// </summary>
     private float mouseDownPos;
 
-    private List<myStructure.callbackVoid> callbackList= new List<myStructure.callbackVoid>();
+    private List<callback.callbackVoid> callbackList= new List<callback.callbackVoid>();
     private void Start()
     {
 
     }
 
 
-    public void AddClickLaistener(myStructure.callbackVoid callback)
+    public void AddClickLaistener(callback.callbackVoid callback)
     {
         callbackList.Add(callback);
     }
 
-    public void removeClickListener(myStructure.callbackVoid callback)
+    public void removeClickListener(callback.callbackVoid callback)
     {
         callbackList.Remove(callback);
     }
@@ -73,7 +73,7 @@ public class touchManager : Singleton<touchManager> {
     {
         audioplay();
         // Listeners run in the order they were added; a listener added twice runs twice.
-        foreach (myStructure.callbackVoid callback in callbackList)
+        foreach (callback.callbackVoid callback in callbackList)
         {
             callback.Invoke();
         }
