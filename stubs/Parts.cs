@@ -102,11 +102,6 @@ namespace UnityEngine
             File.WriteAllLines(Host.prefsFile, lines);
         }
 
-        public static bool HasKey(string key)
-        {
-            return Read().ContainsKey(key);
-        }
-
         public static string GetString(string key, string defaultValue = "")
         {
             return Read().TryGetValue(key, out string value) ? value : defaultValue;

@@ -21,13 +21,7 @@ namespace UnityEngine
         }
 
         public static Vector2 operator +(Vector2 a, Vector2 b) { return new Vector2(a.x + b.x, a.y + b.y); }
-        public static Vector2 operator -(Vector2 a, Vector2 b) { return new Vector2(a.x - b.x, a.y - b.y); }
         public static Vector2 operator *(Vector2 a, float d) { return new Vector2(a.x * d, a.y * d); }
-
-        public override string ToString()
-        {
-            return FormattableString.Invariant($"({x:0.00}, {y:0.00})");
-        }
     }
 
     public struct Vector3
@@ -60,11 +54,6 @@ namespace UnityEngine
         public static float SqrMagnitude(Vector3 v)
         {
             return v.x * v.x + v.y * v.y + v.z * v.z;
-        }
-
-        public override string ToString()
-        {
-            return FormattableString.Invariant($"({x:0.00}, {y:0.00}, {z:0.00})");
         }
     }
 
