@@ -182,6 +182,7 @@ public class Tree : Singleton<Tree> {
 
         float amount = 1;
         curHp -= amount;
+        plusAmount += amount;
         if (curHp <= 0)
         {
             // On growth, HP refills to the new height's maximum before listeners run, so they see

@@ -265,10 +265,10 @@ public class TreeVisibleManager : Singleton<TreeVisibleManager>
         //YDif_group * groupIndex == the y of mid
         //YDif_group * (groupIndex -1) == the y of bot
       
-        top.transform.position = new Vector3(top.transform.position.x, YDif_group * (groupIndex + 1) + YOfGroup0, mid.transform.position.z-0.1f);
+        top.transform.position = new Vector3(top.transform.position.x, YDif_group * (groupIndex + 1) + YOfGroup0, initPosition.position.z-0.1f);
         // top is drawn 0.1 in front of mid and bot 0.1 behind.
-        mid.transform.position = new Vector3(mid.transform.position.x, YDif_group * (groupIndex) + YOfGroup0, mid.transform.position.z);
-        bot.transform.position = new Vector3(bot.transform.position.x, YDif_group * (groupIndex -1) + YOfGroup0, mid.transform.position.z+0.1f);
+        mid.transform.position = new Vector3(mid.transform.position.x, YDif_group * (groupIndex) + YOfGroup0, initPosition.position.z);
+        bot.transform.position = new Vector3(bot.transform.position.x, YDif_group * (groupIndex -1) + YOfGroup0, initPosition.position.z+0.1f);
 
 
         for (int j = 0; j < ChildNumberOfOnegroup; j++)

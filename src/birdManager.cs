@@ -90,6 +90,7 @@ public void addOnBirdCatch(callback.callbackStirng onBirdCatched) {
         bird.SetActive(true);
         bird.GetComponent<bird>().putMe_Vibranium(height, vib);
         curvibBirdnum++;
+        StartCoroutine("goldchestAppearCallback", height);
     }
 
     void setbird_empty(string id_bird, int height) {
@@ -233,7 +234,6 @@ public void addOnBirdCatch(callback.callbackStirng onBirdCatched) {
                         // A height can spawn both an empty bird and a vibranium or money bird in
                         // the same pass.
                         setbird_vibranium(id, i, rewardVibranum(i));
-                        StartCoroutine("goldchestAppearCallback", i);
                     }
                     else if (rand1 < 35)
                         setbird_money(id, i, rewardMoney(i));
@@ -243,7 +243,6 @@ public void addOnBirdCatch(callback.callbackStirng onBirdCatched) {
                     string id = "bird2";
                     if (curvibBirdnum < 5 && rand2 < 35) {
                         setbird_vibranium(id, i, rewardVibranum(i)); 
-                        StartCoroutine("goldchestAppearCallback", i);
                     }
                     else if (rand1 < 35)
                         setbird_money(id, i, rewardMoney(i));
@@ -252,7 +251,6 @@ public void addOnBirdCatch(callback.callbackStirng onBirdCatched) {
                     string id = "bird3";
                     if (curvibBirdnum < 5 && rand2 < 20) {
                         setbird_vibranium(id, i, rewardVibranum(i));
-                        StartCoroutine("goldchestAppearCallback", i);
                     }
                     else if (rand1 < 35)
                         setbird_money(id, i, rewardMoney(i));
@@ -261,7 +259,6 @@ public void addOnBirdCatch(callback.callbackStirng onBirdCatched) {
                     string id = "bird4";
                     if (curvibBirdnum < 5 && rand2 < 20) {
                         setbird_vibranium(id, i, rewardVibranum(i));
-                        StartCoroutine("goldchestAppearCallback", i);
                     }
                     else if (rand1 < 35)
                     setbird_money(id, i, rewardMoney(i));
@@ -270,7 +267,6 @@ public void addOnBirdCatch(callback.callbackStirng onBirdCatched) {
                     string id = "bird5";
                     if (curvibBirdnum < 5 && rand2 < 20) {
                         setbird_vibranium(id, i, rewardVibranum(i));
-                        StartCoroutine("goldchestAppearCallback", i);
                     }
                     else if (rand1 < 35)
                         setbird_money(id, i, rewardMoney(i));
@@ -279,7 +275,6 @@ public void addOnBirdCatch(callback.callbackStirng onBirdCatched) {
                     string id = "bird6";
                     if (curvibBirdnum < 5 && rand2 < 20) {
                         setbird_vibranium(id, i, rewardVibranum(i));
-                        StartCoroutine("goldchestAppearCallback", i);
                     }
                     else if (rand1 < 15)
                         setbird_money(id, i, rewardMoney(i));
@@ -288,7 +283,6 @@ public void addOnBirdCatch(callback.callbackStirng onBirdCatched) {
                     string id = "bird7";
                     if (curvibBirdnum < 5 && rand2 < 20) {
                         setbird_vibranium(id, i, rewardVibranum(i));
-                        StartCoroutine("goldchestAppearCallback", i);
                     }
                     else if (rand1 < 15)
                         setbird_money(id, i, rewardMoney(i));
@@ -299,7 +293,6 @@ public void addOnBirdCatch(callback.callbackStirng onBirdCatched) {
                     string id = "bird8";
                     if (curvibBirdnum < 5 && rand2 < 20) {
                         setbird_vibranium(id, i, rewardVibranum(i));
-                        StartCoroutine("goldchestAppearCallback", i);
                     }
                     else if (rand1 < 15)
                         setbird_money(id, i, rewardMoney(i));

@@ -162,7 +162,7 @@ public class butterflyManager : Singleton<butterflyManager> {
         Vector3 pos = new Vector3(0,TreeVisibleManager.Instance.height2y(height) + UnityEngine.Random.Range(-0.5f, 0.5f), -5);
         if (height < 70) {
             id = "butterfly1_fruit";
-        } else if (height < 200) {
+        } else {
             id = "butterfly2_fruit";
         }
         currentFruit = (GameObject)Instantiate(getPrefab_evolutionFruit(id));

@@ -26,6 +26,11 @@ public class ButterflyTests : GameTest
         Do("click butterfly1(Clone)");
         Assert.True(PanelManager.Instance.butterflyPanel.activeSelf);
         Assert.Equal("butterfly1 x1 power 2", PanelManager.Instance.butterflyLabel.text);
+
+        Start(("height", 250));
+        Do("wait 46");
+        Assert.Equal("butterfly2_fruit(Clone)", butterflyManager.Instance.currentFruit.name);
+        Assert.True(butterflyManager.Instance.aimTreeHeight >= 200);
     }
 
     [Fact]
