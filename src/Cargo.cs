@@ -169,7 +169,7 @@ public class Cargo : Singleton<Cargo> {
     public void Load(string id, int amount) {
         int usedSize = curTotalLoaded();
         // Refuses the whole load when the total would go past capacity; nothing is partly loaded.
-        if ((ulong)(long)(usedSize + amount) > MaxCapacity) {
+        if ((ulong)(usedSize + amount) > MaxCapacity) {
             return;
         }
         if (loaded[id] == null)
@@ -200,7 +200,7 @@ public class Cargo : Singleton<Cargo> {
         loaded[id] = 0;
         Hashtable record = DataBase.Instance.getRecord(id);
 
-        float exchangeRate = (float.Parse(string.Empty + record["exchangeRate"])); // 기본가격
+        float exchangeRate = float.Parse(string.Empty + record["exchangeRate"]); // 기본가격
         // Pays exchangeRate × amount × license rate, rounded down, and resets the count to 0.
         increaseMoney((ulong)(exchangeRate * amount * license.Instance.getRate()));
         foreach (callback.callbackVoid callback in callbackOnStateChange) {

@@ -80,7 +80,7 @@ public class TreeVisibleManager : Singleton<TreeVisibleManager>
     }
     public void init()
     {
-        YDif_group = YDif_Child * (float)ChildNumberOfOnegroup;
+        YDif_group = YDif_Child * ChildNumberOfOnegroup;
         // Groups are created only on the first call, so calling init again only rebuilds the
         // segments.
         if (childGroups == null)
@@ -94,7 +94,7 @@ public class TreeVisibleManager : Singleton<TreeVisibleManager>
                 childGroups[i] = Emptyobject;
             }
         }
-        YOfGroup0 = initPosition.transform.position.y;
+        YOfGroup0 = initPosition.position.y;
 
         TreeChange(Singleton<Tree>.Instance.CurLevel);
         Singleton<Shop>.Instance.addOnStateChange(OnItemStateChange);
@@ -135,7 +135,7 @@ public class TreeVisibleManager : Singleton<TreeVisibleManager>
             {
                 GameObject t = Instantiate(findPrefab("tree"+level),
                     new Vector3(transform.position.x, YOfGroup0 + ChildNumberOfOnegroup*YDif_Child*j + i*YDif_Child, -i*0.01f),
-                    Quaternion.identity) as GameObject;
+                    Quaternion.identity);
                 t.name = j + " , " + i;
                 t.transform.parent = childGroups[j].transform;
                 // Overrides the world position passed to Instantiate. z steps back by 0.01 per

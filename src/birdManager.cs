@@ -23,7 +23,7 @@ public class birdManager : Singleton<birdManager> {
             for (int j = 0; j < count; j++) {
                 // The clone's name is reset to the prefab name because the pool is keyed by name,
                 // and Instantiate appends "(Clone)".
-                GameObject bird = (GameObject)Instantiate(prefab);
+                GameObject bird = Instantiate(prefab);
                 bird.name = prefab.name;
                 // Toggling active once before init lets the object's own activation code run
                 // during prewarm.

@@ -23,7 +23,7 @@ public class butterflyManager : Singleton<butterflyManager> {
         // Reverses the caller's list in place.
         list_butterflyStruc.Reverse();
         foreach (struct_string_float isf in list_butterflyStruc) {
-            GameObject butterfly = (GameObject)Instantiate(getPrefab_butterfly(isf.str));
+            GameObject butterfly = Instantiate(getPrefab_butterfly(isf.str));
             butterfly_unit unit = butterfly.GetComponent<butterfly_unit>();
             unit.init(isf.f);
             butterfly.SetActive(true);
@@ -100,7 +100,7 @@ public class butterflyManager : Singleton<butterflyManager> {
     /// </summary>
     public void wormGame() {
         clockStop = true;
-        worm = (GameObject)Instantiate(prefab_Worm, wormPos.position, Quaternion.identity);
+        worm = Instantiate(prefab_Worm, wormPos.position, Quaternion.identity);
 
         Singleton<UIDraggableCamera>.Instance.setPoisitionForceSmooth(wormPos.position.y, 0.5f);
         Invoke("wormGame_", 0.65f);
@@ -134,7 +134,7 @@ public class butterflyManager : Singleton<butterflyManager> {
     public void putButterfly() {
         // The butterfly id is the fruit id without "_fruit"; this needs currentFruit to still
         // exist.
-        GameObject butterfly = (GameObject)Instantiate(getPrefab_butterfly(getCurrentFruitId().Replace("_fruit", string.Empty)));
+        GameObject butterfly = Instantiate(getPrefab_butterfly(getCurrentFruitId().Replace("_fruit", string.Empty)));
         butterfly.GetComponent<butterfly_unit>().init(currentFruit.transform.position.y);
         butterfly.SetActive(true);
         list_current.Add(butterfly.GetComponent<butterfly_unit>());
@@ -165,7 +165,7 @@ public class butterflyManager : Singleton<butterflyManager> {
         } else {
             id = "butterfly2_fruit";
         }
-        currentFruit = (GameObject)Instantiate(getPrefab_evolutionFruit(id));
+        currentFruit = Instantiate(getPrefab_evolutionFruit(id));
         currentFruit.GetComponent<RevolutionFruit>().put(id,pos);
         Notice.Instance.Msg_Yellow(Lang.Instance.getString("revolutionfruitGrow"));
         foreach (callback.callbackVoid callback in list_onfruitStateChanged) {
