@@ -9,7 +9,6 @@ public class CanvasAnchor : MonoBehaviour {
     // Use this for initialization
     void Start () {
 
-        RectTransform rectTrans = GetComponent<RectTransform>();
         GetComponent<RectTransform>().SetSizeWithCurrentAnchors(
         RectTransform.Axis.Horizontal, ScreenManager.Instance.getFieldWidthSize() / rect.localScale.x); 
 	}

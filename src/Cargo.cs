@@ -54,7 +54,7 @@ public class Cargo : Singleton<Cargo> {
         if(id == usedId) {
             return;
         }
-        id = ItemShop.Shop.Instance.getCurUseCargo();
+        id = usedId;
         maxCapacity.value = ulong.Parse(string.Empty + DataBase.Instance.getRecord(usedId)["maxCapacity"]);
     }
 
@@ -144,7 +144,6 @@ public class Cargo : Singleton<Cargo> {
     public void UnLoad(string id, int amount) {
         if (loaded.ContainsKey(id) != true)
             return;
-        int left = (int)loaded[id];
         loaded[id] = (int)loaded[id] - amount;
         if ((int)loaded[id] < 0)
             loaded[id] = 0;
@@ -184,7 +183,6 @@ public class Cargo : Singleton<Cargo> {
     /// Adds with no capacity check.
     /// </summary>
     public void LoadForce(string id, int count) {
-        int usedSize = curTotalLoaded();
         if (loaded[id] == null)
             loaded[id] = 0;
         loaded[id] = (int)loaded[id] + count;
@@ -211,8 +209,7 @@ public class Cargo : Singleton<Cargo> {
     public int curLoaded( string id) {
         if (loaded[id] == null)
             return 0;
-        int amount = (int)loaded[id];
-        return amount;
+        return (int)loaded[id];
     }
 
     public int curTotalLoaded() {

@@ -336,8 +336,7 @@ public void addOnBirdCatch(callback.callbackStirng onBirdCatched) {
             K = 100000 + (depth - 69) * 120;
         }
         float M = K - 200;
-        ulong rand = (ulong)UnityEngine.Random.Range(M, K);
-        return rand;
+        return (ulong)UnityEngine.Random.Range(M, K);
         }
     public int rewardVibranum(int depth) {
         
