@@ -56,8 +56,8 @@ public void addOnBirdCatch(callback.callbackStirng onBirdCatched) {
         if (hash_birds.ContainsKey(bird.name) == false) {
             hash_birds[bird.name] = new Queue<GameObject>();
         }
-        Queue<GameObject> rbq = (Queue<GameObject>)hash_birds[bird.name];
-        rbq.Enqueue(bird);
+        Queue<GameObject> queue = (Queue<GameObject>)hash_birds[bird.name];
+        queue.Enqueue(bird);
     }
 
 
