@@ -10,7 +10,7 @@ public class Tree1 : TreeChild
 
         float xzero = -0.01624025f;
 
-        float yCore = Singleton<TreeVisibleManager>.Instance.YOfGroup0 + (height-2) * 0.9517211f;
+        float yCore = Singleton<TreeVisibleManager>.Instance.YOfGroup0 + (height-2) * TreeVisibleManager.YDif_Child;
         positionStart += new Vector2(xzero, yCore);
 
         // Scatters the apple within radius 0.44 of a point 1.6 above the segment. The segment base
