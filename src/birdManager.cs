@@ -36,7 +36,7 @@ public class birdManager : Singleton<birdManager> {
                 Enqueue_bird(bird);
             }
         }
-        StartCoroutine("PutChestLoop");
+        StartCoroutine("PutBirdLoop");
     }
 
 
@@ -213,7 +213,7 @@ public void addOnBirdCatch(callback.callbackStirng onBirdCatched) {
     /// Every 2 seconds, rolls for each height from 15 up to the tree height. rand1 drives empty and
     /// money birds, rand2 drives vibranium ones.
     /// </summary>
-    IEnumerator PutChestLoop(){
+    IEnumerator PutBirdLoop(){
         yield return new WaitForSeconds(0.3f);
         while (true) {
             int height = Tree.Instance.CurHeight;
