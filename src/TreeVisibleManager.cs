@@ -158,22 +158,22 @@ public class TreeVisibleManager : Singleton<TreeVisibleManager>
     }
 
 
-    int i = 1;
+    int testTreeLevel = 1;
 
     /// <summary>
     /// only for test
     /// </summary>
     public void changeTree()
     {
-        if (i == 1)
+        if (testTreeLevel == 1)
         {
-            i = 2;
+            testTreeLevel = 2;
             TreeChange(2);
 
         }
         else
         {
-            i = 1;
+            testTreeLevel = 1;
             TreeChange(1);
         }
     }
